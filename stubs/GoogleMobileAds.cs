@@ -27,7 +27,7 @@ namespace GoogleMobileAds.Api
 	public class BannerView
 	{
 		public AdPosition position;
-		public bool visible;
+		public bool? visible;
 		public event EventHandler OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 

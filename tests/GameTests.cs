@@ -81,7 +81,9 @@ public class GameTests
 		ads.ChangeBannerPosition (0);
 		var bottom = AdNetwork.banner;
 		ads.ChangeBannerPosition (1);
-		Assert.Equal ((AdPosition.Bottom, false, AdPosition.Top, true), (bottom.position, bottom.visible, AdNetwork.banner.position, AdNetwork.banner.visible));
+		Assert.Equal ((AdPosition.Bottom, AdPosition.Top), (bottom.position, AdNetwork.banner.position));
+		Assert.True (AdNetwork.banner.visible);
+		Assert.False (bottom.visible);
 		ads.HideBanner ();
 		Assert.False (AdNetwork.banner.visible);
 
