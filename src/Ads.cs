@@ -101,7 +101,7 @@ public class Ads : MonoBehaviour
 
 		if (bannerView != null)
 		{
-			bannerView.Hide();
+			bannerView.Destroy();
 			bannerView.OnAdLoaded -= HandleAdLoaded;
 			bannerView.OnAdFailedToLoad -= HandleAdFailedToLoad;
 		}

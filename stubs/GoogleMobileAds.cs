@@ -28,6 +28,7 @@ namespace GoogleMobileAds.Api
 	{
 		public AdPosition position;
 		public bool? visible;
+		public bool destroyed;
 		public event EventHandler OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
@@ -48,6 +49,8 @@ namespace GoogleMobileAds.Api
 		public void Show () { visible = true; }
 
 		public void Hide () { visible = false; }
+
+		public void Destroy () { destroyed = true; }
 	}
 
 	public class InterstitialAd

@@ -83,7 +83,7 @@ public class GameTests
 		ads.ChangeBannerPosition (1);
 		Assert.Equal ((AdPosition.Bottom, AdPosition.Top), (bottom.position, AdNetwork.banner.position));
 		Assert.True (AdNetwork.banner.visible);
-		Assert.False (bottom.visible);
+		Assert.True (bottom.destroyed);
 		ads.HideBanner ();
 		Assert.False (AdNetwork.banner.visible);
 
