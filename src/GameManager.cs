@@ -193,8 +193,8 @@ public class GameManager : MonoBehaviour
 		
 	}
 
-	public void ShowControlFreak (float num) {
-		controlFreak.GetComponent<CanvasGroup> ().alpha = num;
+	public void ShowControlFreak (float alpha) {
+		controlFreak.GetComponent<CanvasGroup> ().alpha = alpha;
 	}
 
 	public void DoubleMyCoin () {
